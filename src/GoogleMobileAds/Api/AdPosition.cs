@@ -1,0 +1,43 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents the ad position on the screen.
+    /// </summary>
+    public enum AdPosition
+    {
+        /// <summary>
+        /// Positions the ad at the top-center of the screen.
+        /// </summary>
+        Top = 0,
+
+        /// <summary>
+        /// Positions the ad at the bottom-center of the screen.
+        /// </summary>
+        Bottom = 1,
+
+        /// <summary>
+        /// Positions the ad at the top-left of the screen.
+        /// </summary>
+        TopLeft = 2,
+
+        /// <summary>
+        /// Positions the ad at the top-right of the screen.
+        /// </summary>
+        TopRight = 3,
+
+        /// <summary>
+        /// Positions the ad at the bottom-left of the screen.
+        /// </summary>
+        BottomLeft = 4,
+
+        /// <summary>
+        /// Positions the ad at the bottom-right of the screen.
+        /// </summary>
+        BottomRight = 5,
+
+        /// <summary>
+        /// Positions the ad at the center of the screen.
+        /// </summary>
+        Center = 6,
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class StartMoveEnemy : MonoBehaviour
+{
+    internal NavMeshAgent mNavMeshAgent;
+    // Start is called before the first frame update
+    void Start()
+    {
+        mNavMeshAgent = GetComponent<NavMeshAgent>();
+        mNavMeshAgent.destination = new Vector3(Random.Range(24,28), 0, Random.Range(-2,4));
+    }
+}
