@@ -14,6 +14,7 @@ public class Attack : MonoBehaviour
     public GameObject secondWeapon;
     public bool isRanged;
     public float shotRange;
+    public float sightRange;
     internal bool attacking;
     float dist;
     public int attackRnd;
@@ -52,6 +53,10 @@ public class Attack : MonoBehaviour
         if(target != null && target.GetComponent<HealthStats>().death)
         {
             target = null;
+        }
+        if(target == null && !GetComponent<ClickMove>().moveBack)
+        {
+            target = EnemyAI.NearestTarget(transform.position, "Enemy", "EnemyTNT", isRanged ? shotRange : sightRange);
         }
         if (!isRanged)
         {

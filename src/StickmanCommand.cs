@@ -21,12 +21,15 @@ public class StickmanCommand : MonoBehaviour
     void Update(){
         GameObject[] allFriendly = GameObject.FindGameObjectsWithTag("Friendly");
         allSoldiers = new GameObject[allFriendly.Length];
+        int living = 0;
         for(int i = 0; i < allFriendly.Length; i++){
             allSoldiers[i] = allFriendly[i];
+            if(!allFriendly[i].GetComponent<HealthStats>().death) living++;
             if(fullAttack){
                 allFriendly[i].GetComponent<ClickMove>().moveForward = true;
             }
         }
+        GameObject.FindGameObjectWithTag("StickmanSpawner").GetComponent<StickmanSpawner>().stickNumber = living;
     }
 
     public void FullAttack(){
