@@ -47,8 +47,8 @@ namespace UnityEngine
                 s.started = true;
                 if (s.live) s.Message("Start");
             }
-            foreach (MonoBehaviour s in LiveScripts()) if (s.live) s.Message("FixedUpdate");
-            foreach (MonoBehaviour s in LiveScripts()) if (s.live) s.Message("Update");
+            foreach (MonoBehaviour s in LiveScripts()) if (s.live && s.started) s.Message("FixedUpdate");
+            foreach (MonoBehaviour s in LiveScripts()) if (s.live && s.started) s.Message("Update");
             foreach (Coroutine c in coroutines.ToArray())
             {
                 if (!c.owner.gameObject.activeInHierarchy) { coroutines.Remove(c); continue; }
