@@ -23,7 +23,7 @@ public static class Scenes
         }
     }
 
-    public static GameObject Make(string name, Transform parent = null, string tag = "Untagged", float x = 0)
+    static GameObject Make(string name, Transform parent = null, string tag = "Untagged", float x = 0)
     {
         var go = new GameObject(name) { tag = tag };
         go.transform.parent = parent;

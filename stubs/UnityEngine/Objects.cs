@@ -87,8 +87,6 @@ namespace UnityEngine
             if (value is IDictionary dict) return Activator.CreateInstance(value.GetType(), dict);
             return value;
         }
-
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -225,7 +223,6 @@ namespace UnityEngine
         }
 
         public Transform root => parent == null ? this : parent.root;
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 eulerAngles => rotation.eulerAngles;
