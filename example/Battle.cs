@@ -8,7 +8,17 @@ public static class Battle
 {
     static readonly Dictionary<Object, float> clocks = new Dictionary<Object, float>();
 
-    public static void Step(float frameLength)
+    // Runs frames of the game with the battle's physics and animation events, for the given seconds.
+    public static void Run(float seconds, float frameLength)
+    {
+        for (float t = 0; t < seconds - 1e-4f; t += frameLength)
+        {
+            Step(frameLength);
+            Engine.Frame(frameLength);
+        }
+    }
+
+    static void Step(float frameLength)
     {
         foreach (Weapon weapon in Object.FindObjectsOfType<Weapon>())
         {

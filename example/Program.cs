@@ -34,12 +34,8 @@ public static class Program
 
     static void Run(float seconds)
     {
-        for (float t = 0; t < seconds - 1e-4f; t += FrameLength)
-        {
-            Battle.Step(FrameLength);
-            Engine.Frame(FrameLength);
-            clock += FrameLength;
-        }
+        Battle.Run(seconds, FrameLength);
+        clock += seconds;
     }
 
     static void RunUntil(Func<bool> done, float limit)

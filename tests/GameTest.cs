@@ -41,14 +41,7 @@ public abstract class GameTest : IDisposable
     }
 
     // Runs frames, the host's physics and animation events with them.
-    protected static void Play(float seconds, float frameLength = 0.02f)
-    {
-        for (float t = 0; t < seconds - 1e-4f; t += frameLength)
-        {
-            Battle.Step(frameLength);
-            Engine.Frame(frameLength);
-        }
-    }
+    protected static void Play(float seconds, float frameLength = 0.02f) => Battle.Run(seconds, frameLength);
 
     protected static void RunUntil(Func<bool> done, float limit = 60)
     {
