@@ -73,15 +73,22 @@ public static class Program
     }
 
     // Sends soldiers while there is room, then a TNT carrier with them, and orders Attack, until the match ends.
+    // Then it waits for the menu; should the carrier that ended the match die before its banner is done, the
+    // menu does not come back by itself, and it goes there through the pause menu, as a player would.
     static void Fight()
     {
         GameEndText banners = UnityEngine.Object.FindObjectOfType<GameEndText>();
-        float report = clock;
+        float report = clock, endedAt = -1;
         while (Scene.StartsWith("Level") && clock < 600)
         {
             StickmanSpawner spawner = Spawner;
-            if (spawner.stickNumber < 4) spawner.Spawn(spawner.stickNumber % 2);
-            else if (spawner.curMana >= spawner.stickmanMana[2] && GameObject.FindGameObjectWithTag("FriendlyTNT") == null)
+            if (endedAt >= 0 && clock > endedAt + 7)
+            {
+                Debug.Log("Tap: Pause, then Main menu");
+                UnityEngine.Object.FindObjectOfType<PauseMenu>().GoMainMenu();
+            }
+            else if (endedAt < 0 && spawner.stickNumber < 8) spawner.Spawn(spawner.stickNumber % 2);
+            else if (endedAt < 0 && spawner.curMana >= spawner.stickmanMana[2] && GameObject.FindGameObjectWithTag("FriendlyTNT") == null)
             {
                 spawner.Spawn(2);
                 Debug.Log("Tap: TNT, then Attack");
@@ -92,9 +99,12 @@ public static class Program
                 Debug.Log($"[{clock,5:0}s] mana {spawner.manaText.text}, capacity {spawner.capacityText.text}, enemies {GameObject.FindGameObjectsWithTag("Enemy").Length}");
                 report += 10;
             }
-            bool ended = banners.victory.activeSelf || banners.defeat.activeSelf;
             Run(0.5f);
-            if (!ended && (banners.victory.activeSelf || banners.defeat.activeSelf)) Debug.Log(banners.victory.activeSelf ? "VICTORY" : "DEFEAT");
+            if (endedAt < 0 && (banners.victory.activeSelf || banners.defeat.activeSelf))
+            {
+                endedAt = clock;
+                Debug.Log(banners.victory.activeSelf ? "VICTORY" : "DEFEAT");
+            }
         }
     }
 }
