@@ -102,6 +102,7 @@ public class AdManager : MonoBehaviour
         }
         // Any previous banner is destroyed first so repeated requests do not stack banners.
         bannerView = new BannerView(bannerId, AdSize.SmartBanner, AdPosition.Top);
+        bannerView.LoadAd(new AdRequest.Builder().Build());
     }
 
     public void RemoveBanner()

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads types that src/GoogleMobileAds does not hold. No network: an ad that
-// is loaded can be shown once; a shown rewarded video raises OnAdRewarded; each ad shown prints a line.
+// is loaded can be shown once, a banner shows when loaded; a shown rewarded video raises OnAdRewarded;
+// each ad shown prints a line.
 // Compiled into the game's assembly beside src/GoogleMobileAds, whose AdPosition it takes.
 using System;
 using UnityEngine;
@@ -40,12 +41,15 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
+        readonly AdPosition position;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
             this.adUnitId = adUnitId;
-            Debug.Log("Ad shown: banner " + adUnitId + " at " + position);
+            this.position = position;
         }
+
+        public void LoadAd(AdRequest request) => Debug.Log("Ad shown: banner " + adUnitId + " at " + position);
 
         public void Destroy() => Debug.Log("Ad removed: banner " + adUnitId);
     }
