@@ -127,6 +127,7 @@ public class AdManager : MonoBehaviour
             {
                 // An unloaded interstitial is replaced with a new one rather than shown, so this
                 // call shows nothing and a later call may succeed.
+                interstitial.Destroy();
                 interstitial = new InterstitialAd(interstitialId);
                 AdRequest request = new AdRequest.Builder().Build();
                 interstitial.LoadAd(request);
@@ -143,9 +144,11 @@ public class AdManager : MonoBehaviour
         else
         {
             rewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), rewardedId);
-            // Handlers are added again on every reload, so each retry adds another subscription to
-            // the same shared video instance.
+            // Handlers are removed before they are added again on every reload, so retries keep one
+            // subscription to the same shared video instance.
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
             rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
             rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
         }
     }

@@ -20,7 +20,7 @@ public class CameraMove : MonoBehaviour
     {
         // The slider sets both pitch and height: a value of 1 gives 30 degrees and a height of
         // 5.25.
-        transform.localEulerAngles = new Vector3(15 + camSlider.value * 15, transform.rotation.y, transform.rotation.z);
+        transform.localEulerAngles = new Vector3(15 + camSlider.value * 15, transform.localEulerAngles.y, transform.localEulerAngles.z);
         transform.position = new Vector3(transform.position.x, 2.75f + camSlider.value * 2.5f, transform.position.z);
         GameObject findUnit = GameObject.FindGameObjectWithTag("ControlUnit").GetComponent<ControlUnit>().controlledUnit;
         if (findUnit != null)
@@ -61,6 +61,7 @@ public class CameraMove : MonoBehaviour
                             transform.Translate(Vector3.left * Time.deltaTime * moveSpeed);
                         }
                     }
+                    break;
                 }
             }
         }

@@ -82,8 +82,9 @@ public class Weapon : MonoBehaviour
 
     public IEnumerator Charged()
     {
+        GameObject charged = hittedObject;
         yield return new WaitForSeconds(chargeTime);
 
-        hittedObject = null;
+        if (hittedObject == charged) hittedObject = null;
     }
 }
