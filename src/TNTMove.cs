@@ -150,15 +150,15 @@ public class TNTMove : MonoBehaviour
             {
                 GameObject.FindGameObjectWithTag("StickmanSpawner").GetComponent<StickmanSpawner>().castleDestroyed = true;
 
-                GameObject enemyTNT = GameObject.FindGameObjectWithTag("FriendlyTNT");
-                if (enemyTNT != null) enemyTNT.GetComponent<HealthStats>().curHealth = 0;
+                GameObject friendlyTNT = GameObject.FindGameObjectWithTag("FriendlyTNT");
+                if (friendlyTNT != null) friendlyTNT.GetComponent<HealthStats>().curHealth = 0;
 
                 // Destroi inimigos restantes se existir algum
-                GameObject[] enemies = GameObject.FindGameObjectsWithTag("Friendly");
+                GameObject[] friendlies = GameObject.FindGameObjectsWithTag("Friendly");
                 
-                for (int i = 0; i < enemies.Length; i++)
+                for (int i = 0; i < friendlies.Length; i++)
                 {
-                    enemies[i].GetComponent<HealthStats>().curHealth = 0;
+                    friendlies[i].GetComponent<HealthStats>().curHealth = 0;
                 }
 
                 StartCoroutine(GameEndDefeat());
