@@ -54,7 +54,7 @@ public class StickmanSpawner : MonoBehaviour
         for (int i = 0; i < sticmanPrefab.Length; i++){
             StickmanTimer[i].fillAmount -= 1/sticmanCooldown[i] * Time.deltaTime;
         }
-        manaImage.fillAmount = (float)curMana/(float)maxMana;
+        manaImage.fillAmount = (float)curMana/maxMana;
         manaText.text = "" + curMana;
         capacityText.text = "" + stickNumber + " / " + maxStickNumber;
         if(curMana > maxMana){

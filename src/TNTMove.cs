@@ -112,7 +112,7 @@ public class TNTMove : MonoBehaviour
 
         if (! GetComponent<HealthStats>().death)
         {
-            Instantiate(explode, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.identity);
+            Instantiate(explode, transform.position, Quaternion.identity);
             caution.SetActive(false);
 
             // checks if tnt is friendly or enemy
